@@ -1,0 +1,35 @@
+using UnityEngine;
+
+[System.Serializable]
+public class WheelScript : MonoBehaviour {
+	
+	public bool isOnGround;
+	
+	// Use this for initialization
+	public void Start () {
+		isOnGround = false;
+	}
+	
+	// Update is called once per frame
+	
+	public void Update () {
+		
+	}
+	
+	
+	/// <summary>
+	/// Empty handlers; ground contact comes from Enter and Exit alone.
+	/// </summary>
+	public void OnCollisionStay (Collision collision) {
+	}
+	
+	public void OnCollisionEnter (Collision collision) {
+		// Any collision counts as ground, not only terrain.
+		isOnGround = true;
+	}
+	
+	public void OnCollisionExit (Collision collision) {
+		// Any contact ending clears the flag, even if another contact is still touching.
+		isOnGround = false;
+	}
+}
