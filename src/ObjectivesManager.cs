@@ -140,9 +140,9 @@ public class ObjectivesManager : MonoBehaviour {
 	
 	// Update score and record the number of flips made by the player (back/front)
 	public void UpdateScore () {
-		// A flip is armed only when z passes through the 210–220 degree band; it pays 100 if z
-		// next reads above 320, or 150 if it reads below 30, and disarms either way. A frame that
-		// skips the band never counts.
+		// A flip is armed only when z passes through the 210–220 degree band; if z next reads above
+		// 320 (nose-up, backwards) it counts a back flip and pays 100, if below 30 a front flip and
+		// pays 150, and disarms either way. A frame that skips the band never counts.
 		if (body.rotation.eulerAngles.z > 210 &&
 		    body.rotation.eulerAngles.z < 220)
 			flip = true;
@@ -150,10 +150,12 @@ public class ObjectivesManager : MonoBehaviour {
 		if (body.rotation.eulerAngles.z > 320 && flip) {
 			flip = false;
 			score += 100;
+			defines.currentNrOfBackFlips++;
 		}
 		if (body.rotation.eulerAngles.z < 30 && flip) {
 			flip = false;
 			score += 150;
+			defines.currentNrOfFrontFlips++;
 		}
 	}
 	
@@ -279,7 +281,7 @@ public class ObjectivesManager : MonoBehaviour {
 		GUI.DrawTexture(new Rect(0, 0, windowRect.width, windowRect.height), background);
 		
 		GUI.Label(new Rect(windowRect.width/2 - 150 * sizeX, windowRect.height/2 - 100 * sizeY, 300 * sizeX, 60 * sizeY), "Back Flips: " + myObjective.requiredBackFlips, style);
-		GUI.Label(new Rect(windowRect.width/2 - 150 * sizeX, windowRect.height/2 - 40 * sizeY, 300 * sizeX, 60 * sizeY), "Font Flips: " + myObjective.requiredFrontFlips, style);
+		GUI.Label(new Rect(windowRect.width/2 - 150 * sizeX, windowRect.height/2 - 40 * sizeY, 300 * sizeX, 60 * sizeY), "Front Flips: " + myObjective.requiredFrontFlips, style);
 		GUI.Label(new Rect(windowRect.width/2 - 150 * sizeX, windowRect.height/2 + 20 * sizeY, 300 * sizeX, 60 * sizeY), "Wheelie Distance: " + myObjective.requiredWheelieDistance, style);
 		GUI.Label(new Rect(windowRect.width/2 - 150 * sizeX, windowRect.height/2 + 80 * sizeY, 300 * sizeX, 60 * sizeY), "Finish in: " + myObjective.requiredTime + " seconds", style);
 		GUI.Label(new Rect(windowRect.width/2 - 150 * sizeX, windowRect.height/2 + 140 * sizeY, 300 * sizeX, 60 * sizeY), startGameText, style);
@@ -375,7 +377,7 @@ public class ObjectivesManager : MonoBehaviour {
 			inGameString = string.Empty + defines.currentNrOfFrontFlips + "/" + myObjective.requiredFrontFlips;
 		}
 		
-		GUI.Label(new Rect(Screen.width/2 - 150 * sizeX, Screen.height - (135 * sizeY), 300 * sizeX, 40 * sizeY), "Font Flips: " + inGameString, inGameObjs);
+		GUI.Label(new Rect(Screen.width/2 - 150 * sizeX, Screen.height - (135 * sizeY), 300 * sizeX, 40 * sizeY), "Front Flips: " + inGameString, inGameObjs);
 		
 		// Wheelie Distance
 		if (defines.currentWheelieDistance == 0)
