@@ -124,12 +124,10 @@ namespace UnityEngine {
 				script.started = true;
 				script.call("Start");
 			}
-			foreach (string step in new[] { "Update", "LateUpdate", "OnGUI" }) {
-				if (step == "OnGUI")
-					GUI.drawn.Clear();
+			GUI.drawn.Clear();
+			foreach (string step in new[] { "Update", "LateUpdate", "OnGUI" })
 				foreach (MonoBehaviour script in scripts)
 					script.call(step);
-			}
 			Input.keysDown.Clear();
 			Input.touches = new Touch[0];
 			Input.click = null;
