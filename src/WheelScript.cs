@@ -5,6 +5,9 @@ public class WheelScript : MonoBehaviour {
 	
 	public bool isOnGround;
 	
+	// Colliders the wheel touches now
+	int contacts;
+	
 	// Use this for initialization
 	public void Start () {
 		isOnGround = false;
@@ -25,11 +28,13 @@ public class WheelScript : MonoBehaviour {
 	
 	public void OnCollisionEnter (Collision collision) {
 		// Any collision counts as ground, not only terrain.
+		contacts++;
 		isOnGround = true;
 	}
 	
 	public void OnCollisionExit (Collision collision) {
-		// Any contact ending clears the flag, even if another contact is still touching.
-		isOnGround = false;
+		// The flag clears when the last contact ends.
+		contacts--;
+		isOnGround = contacts > 0;
 	}
 }

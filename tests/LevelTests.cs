@@ -70,6 +70,9 @@ public class LevelTests {
 		Assert.Equal(0, defines.currentWheelieDistance);
 		play("land front");
 		Assert.Equal(3, defines.currentWheelieDistance, 3);
+		Game.start(1024, 768);
+		play("space", "land rear", "land rear", "move 3", "lift rear", "move 5", "land front");
+		Assert.Equal(5, defines.currentWheelieDistance, 3);
 	}
 	
 	[Fact]
