@@ -19,11 +19,11 @@ public class SmoothFollow : MonoBehaviour {
 			return;
 		
 		// Calculate the current rotation angles
-		float wantedRotationAngle = (float)target.eulerAngles.y;
-		float wantedHeight = (float)(target.position.y + height);
+		float wantedRotationAngle = target.eulerAngles.y;
+		float wantedHeight = target.position.y + height;
 		
-		float currentRotationAngle = (float)transform.eulerAngles.y;
-		float currentHeight = (float)transform.position.y;
+		float currentRotationAngle = transform.eulerAngles.y;
+		float currentHeight = transform.position.y;
 		
 		// Damp the rotation around the y-axis
 		currentRotationAngle = Mathf.LerpAngle (currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
@@ -39,7 +39,7 @@ public class SmoothFollow : MonoBehaviour {
 		transform.position = target.position;
 		// Placed distance units behind the target along the damped heading, so the camera lags
 		// behind turns.
-		transform.position -= (Vector3)((currentRotation * Vector3.forward) * distance);
+		transform.position -= currentRotation * Vector3.forward * distance;
 		
 		// Set the height of the camera
 		transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
